@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using FirebirdSql.Data.Firebird;
+using FirebirdSql.Data.FirebirdClient;
 
 namespace AnyMail3
 {
@@ -19,9 +19,10 @@ namespace AnyMail3
         {
             FbConnectionStringBuilder cs = new FbConnectionStringBuilder();
             // Embedded runs the database engine inside this process, so no separate server is
-            // needed. A backslash is inserted, so apppath should not end with one.
+            // needed. The file name is joined to apppath with the platform's separator.
             cs.ServerType = FbServerType.Embedded;
-            cs.Database = dbpath + @"\" + DBname;
+            cs.UserID = "SYSDBA";
+            cs.Database = System.IO.Path.Combine(dbpath, DBname);
             cs.Charset = "UNICODE_FSS";
             FbConnection myconnecion = new FbConnection(cs.ToString());
             try

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using FirebirdSql.Data.Firebird;
+using FirebirdSql.Data.FirebirdClient;
 
 namespace AnyMail3
 {
@@ -36,11 +36,12 @@ namespace AnyMail3
         private FbConnection DBopen()
         {
             FbConnectionStringBuilder cs = new FbConnectionStringBuilder();
-            // ServerType 1 selects the embedded server, so the database file is opened in-process
+            // The embedded server is selected, so the database file is opened in-process
             // with no separate Firebird service. Create and drop use the same setting, so all
             // three must stay in step.
-            cs.ServerType = 1;
-            cs.Database = Application.StartupPath + "\\" + DBname;
+            cs.ServerType = FbServerType.Embedded;
+            cs.UserID = "SYSDBA";
+            cs.Database = System.IO.Path.Combine(Application.StartupPath, DBname);
             // The character set is given only when opening. The create and drop paths leave it
             // out, and each column declares UNICODE_FSS itself.
             cs.Charset = "UNICODE_FSS";
@@ -88,8 +89,9 @@ namespace AnyMail3
             //----------------
 
             FbConnectionStringBuilder cs = new FbConnectionStringBuilder();
-            cs.ServerType = 1;
-            cs.Database = Application.StartupPath + "\\" + DBname;
+            cs.ServerType = FbServerType.Embedded;
+            cs.UserID = "SYSDBA";
+            cs.Database = System.IO.Path.Combine(Application.StartupPath, DBname);
 
             try
             {
@@ -686,8 +688,9 @@ namespace AnyMail3
             //-------------------
 
             FbConnectionStringBuilder cs = new FbConnectionStringBuilder();
-            cs.ServerType = 1;
-            cs.Database = Application.StartupPath + "\\" + DBname;
+            cs.ServerType = FbServerType.Embedded;
+            cs.UserID = "SYSDBA";
+            cs.Database = System.IO.Path.Combine(Application.StartupPath, DBname);
 
             try
             {

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using FirebirdSql.Data.Firebird;
+using FirebirdSql.Data.FirebirdClient;
 
 namespace AnyMail3
 {
@@ -659,8 +659,21 @@ namespace AnyMail3
 				return;
 			}
 
-			// Attachment rows are only inserted here, never deleted, so saving a corrected message
-			// adds every listed file again, including those loaded from tbl_attachment.
+			// A corrected message drops its stored attachment rows first, so the list, which was
+			// loaded from tbl_attachment, is inserted once.
+			if(etype.Equals("corr")){
+				myCommand.CommandText = "DELETE FROM tbl_attachment WHERE messageno=@messageno;";
+				myCommand.Parameters.Clear();
+				myCommand.Parameters.Add("@messageno",mesno);
+				try{
+					myCommand.ExecuteNonQuery();
+				}catch(Exception ee){
+					MessageBox.Show("Data delete Error "+ee.ToString());
+					myConnection.Close();
+					myConnection=null;
+					return;
+				}
+			}
 			if(listBox1.Items.Count>0){
 				for(int i=0; i<listBox1.Items.Count; i++){
 					string filename=(string)listBox1.Items[i];

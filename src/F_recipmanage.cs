@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using FirebirdSql.Data.Firebird;
+using FirebirdSql.Data.FirebirdClient;
 using System.IO;
 
 namespace AnyMail3

@@ -7,7 +7,7 @@ namespace AnyMail3
 	using System.Windows.Forms;
 	using System.Net.Mail;
 	using System.Net;
-	using FirebirdSql.Data.Firebird;
+	using FirebirdSql.Data.FirebirdClient;
 	using System.IO;
 	using System.Text;
 
@@ -543,7 +543,7 @@ namespace AnyMail3
 				return;
 			}
 			FbConnection cn = dbf.DBopen();
-			string sql = "SELECT smtp_server,my_mail_address,sender FROM tbl_baseinfo　WHERE seq=1;";
+			string sql = "SELECT smtp_server,my_mail_address,sender FROM tbl_baseinfo WHERE seq=1;";
 
 			FbTransaction trn = cn.BeginTransaction();
 
@@ -859,7 +859,7 @@ namespace AnyMail3
 							try
 							{
 								//送信者の情報
-								MailAddress from = new MailAddress(sender_w,myaddress,System.Text.Encoding.GetEncoding("iso-2022-jp"));
+								MailAddress from = new MailAddress(myaddress,sender_w,System.Text.Encoding.GetEncoding("iso-2022-jp"));
 								//受信者情報
 								MailAddress mailTo = new MailAddress(mailaddr);
 								//Message The Email Itself
@@ -1114,7 +1114,7 @@ namespace AnyMail3
 		private void 目次ToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
 			//ヘルプファイルを読む
-			Help.ShowHelp(this, Application.StartupPath + "\\anymail3.chm");
+			Help.ShowHelp(this, Path.Combine(Application.StartupPath, "anymail3.chm"));
 		}
 
 		private void ライセンス更新LToolStripMenuItem_Click(object sender, System.EventArgs e)
@@ -1649,6 +1649,7 @@ namespace AnyMail3
 						}
 					}
 				}
+				trn.Commit();
 			}
 			catch(Exception ex)
 			{
