@@ -52,12 +52,14 @@ namespace AnyMail3.Tests
 			if (more != null)
 				more(edit);
 			Ui.Click(edit, "btn_reg");
+			Ui.Activate(manage);
 			return manage;
 		}
 
 		/// <summary>Selects the message in the manage form's list and registers a job for the group.</summary>
 		public static void Job(F_mess_manage manage, int groupno, string messno, DateTime? reserve = null)
 		{
+			Ui.Activate(manage);
 			Ui.Get<ComboBox>(manage, "cmb_groupno").SelectedItem = groupno;
 			Select(Ui.Get<DataGridView>(manage, "dataGridView1"), messno);
 			Ui.Get<CheckBox>(manage, "chk_reserve").Checked = reserve.HasValue;

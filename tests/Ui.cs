@@ -20,13 +20,27 @@ namespace AnyMail3.Tests
 	{
 		public static string Dir { get { return Application.StartupPath; } }
 
-		/// <summary>Closes every open form and puts a fresh copy of the shipped database in place.</summary>
+		static bool copied;
+
+		/// <summary>
+		/// Closes every open form and gives the program a fresh database: the shipped copy at first;
+		/// later its tables emptied, since main_Load leaves its connection open and so the file in use.
+		/// </summary>
 		public static void FreshDb()
 		{
 			foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
 				f.Dispose();
 			FbConnection.ClearAllPools();
-			File.Copy(Path.Combine(Dir, "fresh.fdb"), Path.Combine(Dir, "maildb3.fdb"), true);
+			if (!copied)
+			{
+				File.Copy(Path.Combine(Dir, "fresh.fdb"), Path.Combine(Dir, "maildb3.fdb"), true);
+				copied = true;
+				return;
+			}
+			foreach (string table in new[] { "tbl_recip_group", "tbl_recipient", "tbl_baseinfo", "tbl_message", "tbl_attachment", "tbl_sign", "tbl_job", "tbl_runstate" })
+				Exec("DELETE FROM " + table);
+			Exec("SET GENERATOR ATTACH TO 0");
+			Exec("SET GENERATOR JOBNO TO 0");
 		}
 
 		public static T Get<T>(object o, string field)
@@ -56,24 +70,33 @@ namespace AnyMail3.Tests
 			} while (DateTime.Now < end);
 		}
 
+		/// <summary>Waits for the condition, closing with OK any message box that opens meanwhile.</summary>
 		public static bool Until(Func<bool> done, int seconds = 30)
 		{
 			DateTime end = DateTime.Now.AddSeconds(seconds);
-			while (!done())
+			Answer(() =>
 			{
-				if (DateTime.Now > end)
-					return false;
-				Pump(50);
-			}
-			return true;
+				while (!done() && DateTime.Now < end)
+					Pump(50);
+			});
+			return done();
+		}
+
+		/// <summary>Brings the form to the front as the user's click on it does, and lets its Activated run.</summary>
+		public static void Activate(Form form)
+		{
+			form.Activate();
+			Until(() => Form.ActiveForm == form, 5);
+			Pump(300);
 		}
 
 		/// <summary>
-		/// Clicks the button, answering the dialogs it opens in order: a DialogResult for a message
+		/// Activates the form and clicks the button, as a user's click does, answering the dialogs it opens in order: a DialogResult for a message
 		/// box (OK once the list runs out), a path for a file dialog. Returns the message texts.
 		/// </summary>
 		public static List<string> Click(object form, string button, params object[] answers)
 		{
+			Activate((Form)form);
 			return Answer(() => Get<Button>(form, button).PerformClick(), answers);
 		}
 
@@ -137,7 +160,7 @@ namespace AnyMail3.Tests
 
 		static FbConnection Connect()
 		{
-			FbConnection cn = new FbConnection("ServerType=1;User=SYSDBA;Charset=UNICODE_FSS;Database=" + Path.Combine(Dir, "maildb3.fdb"));
+			FbConnection cn = new FbConnection("ServerType=1;User=SYSDBA;Charset=UNICODE_FSS;Pooling=false;Database=" + Path.Combine(Dir, "maildb3.fdb"));
 			cn.Open();
 			return cn;
 		}
