@@ -123,7 +123,7 @@ namespace AnyMail3.Tests
 			Steps.Message(manage, "一通目", "本文");
 			Steps.Job(manage, 1, "1");
 			Steps.Job(manage, 1, "1", new DateTime(2030, 1, 2, 3, 4, 5));
-			Ui.Until(() => Ui.Get<DataGridView>(m, "dataGridView1").Rows.Count == 2, 5);
+			Ui.Activate(m);
 
 			DataGridView jobs = Ui.Get<DataGridView>(m, "dataGridView1");
 			Assert.Equal("1 1 1 未 なし ", string.Join(" ", new[] { 0, 1, 2, 3, 7, 8 }.Select(c => Steps.Cell(jobs, 0, c))));

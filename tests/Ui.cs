@@ -82,21 +82,40 @@ namespace AnyMail3.Tests
 			return done();
 		}
 
-		/// <summary>Brings the form to the front as the user's click on it does, and lets its Activated run.</summary>
+		/// <summary>
+		/// Switches to the form as a user does and waits for its Activated. Mono can take a form for
+		/// active while another window holds the focus: then another form is activated first.
+		/// </summary>
 		public static void Activate(Form form)
 		{
+			bool fired = false;
+			EventHandler activated = delegate { fired = true; };
+			form.Activated += activated;
 			form.Activate();
-			Until(() => Form.ActiveForm == form, 5);
+			if (!Until(() => fired, 1))
+			{
+				Form other = Application.OpenForms.Cast<Form>().First(f => f != form && f.Visible);
+				other.Activate();
+				Until(() => Form.ActiveForm == other, 2);
+				Pump(300);
+				form.Activate();
+				Until(() => fired, 5);
+			}
+			form.Activated -= activated;
 			Pump(300);
 		}
 
 		/// <summary>
-		/// Activates the form and clicks the button, as a user's click does, answering the dialogs it opens in order: a DialogResult for a message
-		/// box (OK once the list runs out), a path for a file dialog. Returns the message texts.
+		/// Brings the form to the front and clicks the button, answering the dialogs it opens in
+		/// order: a DialogResult for a message box (OK once the list runs out), a path for a file
+		/// dialog. Returns the message texts.
 		/// </summary>
 		public static List<string> Click(object form, string button, params object[] answers)
 		{
-			Activate((Form)form);
+			Form f = (Form)form;
+			f.Activate();
+			Until(() => Form.ActiveForm == f, 5);
+			Pump(300);
 			return Answer(() => Get<Button>(form, button).PerformClick(), answers);
 		}
 
