@@ -127,7 +127,7 @@ namespace AnyMail3.Tests
 		}
 
 		[Fact]
-		public void A_reserved_job_waits_for_its_time()
+		public void A_reserved_job_is_sent_once_due_and_not_before()
 		{
 			using (SmtpStub smtp = new SmtpStub())
 			{
@@ -136,17 +136,17 @@ namespace AnyMail3.Tests
 				Steps.Group("1", "佐藤,sato@example.jp");
 				F_mess_manage manage = Ui.Open(new F_mess_manage(m));
 				Steps.Message(manage, "予約", "本文");
-				DateTime due = DateTime.Now.AddSeconds(12);
-				Steps.Job(manage, 1, "1", due);
+				Steps.Job(manage, 1, "1", DateTime.Now.AddYears(1));
+				Steps.Job(manage, 1, "1", DateTime.Now.AddMinutes(-1));
 				manage.Close();
 				Ui.Activate(m);
 
 				Ui.Click(m, "btn_start");
-				Ui.Pump(2500);
-				Assert.True(DateTime.Now < due);
+				Assert.True(Ui.Until(() => State(m, 1) == "済"));
+				Ui.Pump(2000);
+
 				Assert.Equal("未", State(m, 0));
-				Assert.Empty(smtp.Mails());
-				Assert.True(Ui.Until(() => State(m, 0) == "済"));
+				Assert.Equal(new[] { "1|未", "2|済" }, Ui.Query("SELECT jobno,terminate FROM tbl_job ORDER BY jobno"));
 				Assert.Single(smtp.Mails());
 			}
 		}
