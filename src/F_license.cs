@@ -91,6 +91,7 @@ namespace AnyMail3
 			this.MaximizeBox = false;
 			this.Name = "F_license";
 			this.Text = "ライセンス";
+			this.TopMost = true;
 			this.ResumeLayout(false);
 			this.PerformLayout();
 
