@@ -298,6 +298,7 @@ namespace AnyMail3
 			}
 			cn.Close();
 			cn = null;
+			dataGridView1_SelectionChanged(this, EventArgs.Empty);
 		}
 
 		private void dataGridView1_SelectionChanged(object sender, System.EventArgs e)

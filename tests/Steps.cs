@@ -68,10 +68,15 @@ namespace AnyMail3.Tests
 			Ui.Click(manage, "btn_jobreg");
 		}
 
+		/// <summary>Clicks the row header of the row whose first cell is the given text, as a user does.</summary>
 		public static void Select(DataGridView grid, string first)
 		{
-			grid.ClearSelection();
-			grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == first).Selected = true;
+			int row = grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == first).Index;
+			System.Drawing.Rectangle header = grid.GetCellDisplayRectangle(-1, row, false);
+			MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, header.X + header.Width / 2, header.Y + header.Height / 2, 0);
+			foreach (string handler in new[] { "OnMouseDown", "OnMouseUp" })
+				typeof(Control).GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { click });
+			Ui.Pump();
 		}
 
 		public static string Cell(DataGridView grid, int row, int col)
