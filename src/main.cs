@@ -1130,7 +1130,7 @@ namespace AnyMail3
 			StreamWriter sw;
 			string tab = "\t";
 
-			DialogResult result =  MessageBox.Show ("データベースの全データを外部ファイルに出力します。出力ファイルはanymail3dbdata.datという名称でデスクトップに作成されます。","確認",MessageBoxButtons.OKCancel,MessageBoxIcon.Information);
+			DialogResult result =  MessageBox.Show ("データベースの全データを外部ファイルに出力します。出力ファイルはanymail4dbdata.datという名称でデスクトップに作成されます。","確認",MessageBoxButtons.OKCancel,MessageBoxIcon.Information);
 			if (result == DialogResult.Cancel)
 				return;
 

@@ -219,7 +219,9 @@ namespace AnyMail3.Tests
 			Directory.CreateDirectory(Path.GetDirectoryName(file));
 			File.Delete(file);
 
-			Assert.Equal(2, Answer(m, "exportEToolStripMenuItem").Length);
+			string[] texts = Answer(m, "exportEToolStripMenuItem");
+			Assert.Equal(2, texts.Length);
+			Assert.Contains("anymail4dbdata.dat", texts[0]);
 			string text = File.ReadAllText(file, Encoding.GetEncoding("shift_jis"));
 			Assert.Contains("/*\ttbl\tmessage\n1\t一通目\t", text.Replace("\r", ""));
 			Assert.Contains("|=<<<=|\n-- 山田商店\nTEL 000\n|=>>>=|", text.Replace("\r", ""));
