@@ -525,11 +525,9 @@ namespace AnyMail3
 						txt_body.Text=body;
 						txt_perpose.Text=obj;
 						txt_keyword.Text=keyword;
-						// Only flags set to 1 are applied; the designer defaults (insert checked,
-						// text format, middle priority) stay for the other values.
-						if(insertflg==1){
-							chk_insertword.Checked=true;
-						}
+						// The insert box shows the stored flag; the other flags are applied only when
+						// set to 1, and the designer defaults (text format, middle priority) stay otherwise.
+						chk_insertword.Checked=(insertflg==1);
 						if(htmlflg==1){
 							rb_html.Checked=true;
 						}

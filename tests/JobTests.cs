@@ -89,7 +89,7 @@ namespace AnyMail3.Tests
 			Menu(m, "送信メッセージ管理ToolStripMenuItem");
 			F_mess_manage manage = Application.OpenForms.OfType<F_mess_manage>().Single();
 			Steps.Message(manage, "一通目", "本文1", file);
-			Steps.Message(manage, "二通目", "本文2");
+			Steps.Message(manage, "二通目", "本文2", e => Ui.Get<CheckBox>(e, "chk_insertword").Checked = false);
 			DataGridView grid = Ui.Get<DataGridView>(manage, "dataGridView1");
 			Assert.Equal("一通目 二通目", Steps.Cell(grid, 0, 1) + " " + Steps.Cell(grid, 1, 1));
 
@@ -98,6 +98,7 @@ namespace AnyMail3.Tests
 			F_mess_edit edit = Application.OpenForms.OfType<F_mess_edit>().Last();
 			Assert.Equal("本文1", Ui.Get<TextBox>(edit, "txt_body").Text);
 			Assert.Equal(file, Ui.Get<ListBox>(edit, "listBox1").Items[0]);
+			Assert.True(Ui.Get<CheckBox>(edit, "chk_insertword").Checked);
 			Ui.Set(edit, "txt_name", "一通目改");
 			Ui.Get<ComboBox>(edit, "cmb_signe").Text = "店";
 			Ui.Click(edit, "btn_signe_add");
@@ -111,6 +112,13 @@ namespace AnyMail3.Tests
 			Assert.Equal(new[] { "2" }, Ui.Query("SELECT seq FROM tbl_message"));
 			Assert.Empty(Ui.Query("SELECT seq FROM tbl_attachment"));
 			Assert.Equal(1, grid.Rows.Count);
+
+			Steps.Select(grid, "2");
+			Ui.Click(manage, "btn_corr");
+			edit = Application.OpenForms.OfType<F_mess_edit>().Last();
+			Assert.False(Ui.Get<CheckBox>(edit, "chk_insertword").Checked);
+			Ui.Click(edit, "btn_reg");
+			Assert.Equal(new[] { "2|0" }, Ui.Query("SELECT seq,insertflg FROM tbl_message"));
 		}
 
 		[Fact]
