@@ -96,8 +96,10 @@ namespace AnyMail3
             try
             {
                 // A failure here, such as a file that cannot be created at that path, is written
-                // to the list box. The success message is then skipped.
-                FbConnection.CreateDatabase(cs.ToString());
+                // to the list box. The success message is then skipped. An existing file is
+                // replaced, as the dialog says.
+                FbConnection.ClearAllPools();
+                FbConnection.CreateDatabase(cs.ToString(), overwrite: true);
             }
             catch (Exception con)
             {
@@ -694,8 +696,9 @@ namespace AnyMail3
 
             try
             {
-                // Dropping removes the database file. Any connection opened from this form is
-                // closed at the end of its own handler, so none stays open at this point.
+                // Dropping removes the database file. The connections that were closed stay
+                // attached in the pool until it is cleared, so it is cleared first.
+                FbConnection.ClearAllPools();
                 FbConnection.DropDatabase(cs.ToString());
             }
             catch (Exception con)

@@ -227,20 +227,24 @@ namespace AnyMail3
 
            int dupcnt = 0;
            // This is the same pair scan as maildup_chek, but it only sets the marker without
-           // colouring. Rows the user edited since loading are therefore re-marked before saving.
+           // colouring. The old markers are cleared first, so rows the user edited since loading
+           // are marked again only if they are still duplicates.
+           for (int i = 0; i < dataGridView1.RowCount - 1; i++)
+               dataGridView1.Rows[i].Cells[2].Value = null;
            for (int i = 0; i < dataGridView1.RowCount - 1; i++)
            {
                string ml = (string)dataGridView1.Rows[i].Cells[1].Value;
                for (int j = (i + 1); j < dataGridView1.RowCount - 1; j++)
                {
                    string dml = (string)dataGridView1.Rows[j].Cells[1].Value;
-                   if (dml.Equals(ml))
+                   if (dml != null && dml.Equals(ml))
                    {
                        dataGridView1.Rows[j].Cells[2].Value = "*";
                        dupcnt++;
                    }
                }
            }
+           bool skipdup = true;
            if (dupcnt > 0)
             {
                 var result = MessageBox.Show("同一のメールアドレスがあります。同一データを削除して登録する場合は、はい(Y)をクリックしてください。",
@@ -248,11 +252,15 @@ namespace AnyMail3
                       MessageBoxButtons.YesNoCancel,
                       MessageBoxIcon.Exclamation,
                       MessageBoxDefaultButton.Button3);
-                // Cancel stops the save. Yes only greys out the marked rows. With No, the save
-                // goes on and the marked rows are still skipped later.
+                // Cancel stops the save. Yes greys out the marked rows, which are skipped later. With
+                // No, the save goes on and the marked rows are saved too.
                 if (result.Equals(DialogResult.Cancel))
                 {
                     return;    
+                }
+                else if (result.Equals(DialogResult.No))
+                {
+                    skipdup = false;
                 }
                 else if (result.Equals(DialogResult.Yes))
                 {
@@ -277,12 +285,13 @@ namespace AnyMail3
             }
             FbConnection cn = db.DBopen();
             FbCommand insCommand = cn.CreateCommand();
+            insCommand.Transaction = cn.BeginTransaction();
 
             string sql;
 
             // For an existing group number, recipients and then the group row are deleted before
-            // anything is inserted. If a later step fails, the method returns with the old data
-            // already gone.
+            // anything is inserted. All of it is one transaction: if a later step fails, closing
+            // the connection rolls it back and the old data stay.
             if (UPD)
             {
 
@@ -331,16 +340,15 @@ namespace AnyMail3
                 {
                     break;
                 }
-                // A CSV line with a third field fills this marker column directly, so a third
-                // field of "*" also keeps that row out of the database.
+                // The marker was set by the scan above, which replaced any third CSV field.
                 string duplval=(string)dataGridView1.Rows[i].Cells[2].Value;
-                if (duplval=="*")
+                if (skipdup && duplval=="*")
                 {
                     continue;
                 }
 
                 string name = dataGridView1.Rows[i].Cells[0].Value.ToString();
-                string mailaddress = dataGridView1.Rows[i].Cells[1].Value.ToString();
+                string mailaddress = Convert.ToString(dataGridView1.Rows[i].Cells[1].Value);
                 if (!mailaddress.Trim().Equals(""))
                 {
 
@@ -387,6 +395,12 @@ namespace AnyMail3
                 return;
             }
 
+            insCommand.Transaction.Commit();
+            // A new number joins the list of existing groups, so saving it again updates it.
+            if (!UPD)
+            {
+                cmb_groupno.Items.Add(groupno);
+            }
             toolStripStatusLabel1.Text = "登録完了しました。件数=" + cntrec;
 
             cn.Close();
@@ -602,7 +616,7 @@ namespace AnyMail3
                 for (int j = (i + 1); j < dataGridView1.RowCount - 1; j++)
                 {
                     string dml = (string)dataGridView1.Rows[j].Cells[1].Value;
-                    if (dml.Equals(ml))
+                    if (dml != null && dml.Equals(ml))
                     {
                         dataGridView1.Rows[j].Cells[2].Value = "*";
                         dataGridView1.Rows[j].Cells[0].Style.BackColor = setcolor;

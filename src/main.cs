@@ -764,6 +764,7 @@ namespace AnyMail3
 						cn.Close();
 						cn = null;
 						eventeable = true;
+						return;
 					}
 	
 					//対象グループ情報取得
@@ -897,13 +898,15 @@ namespace AnyMail3
 									cli.Credentials =
 										new NetworkCredential(user_name, pass_word);
 									cli.Port = 587;
-									cli.EnableSsl=false;
+									cli.EnableSsl=true;
 									cli.Timeout=10000;
 
 								}
 
 								//Finally，send the message
 								cli.Send(msg);
+								msg.Dispose();
+								cli.Dispose();
 							}
 							catch(Exception ex)
 							{
@@ -1557,10 +1560,10 @@ namespace AnyMail3
 						}
 						else			//DATA
 						{
-							//メッセージセットデータの場合改行を除去し複数行をまとめてINSERTする
+							//メッセージセットデータの場合複数行を改行でつないでまとめてINSERTする
 							if (ar[0].Equals("|=&&&=|"))
 							{
-								strw2 = "";
+								strw2 = null;
 								strmessecount = 2;
 								continue;
 							}
@@ -1573,12 +1576,12 @@ namespace AnyMail3
 							}
 							if (strmessecount == 2)
 							{
-								strw2 += ar[0];
+								strw2 = (strw2 == null) ? srw : strw2 + Environment.NewLine + srw;
 								continue;
 							}
 							if (ar[0].Equals("|=<<<=|"))
 							{
-								strw2 = "";
+								strw2 = null;
 								strsigncount = 2;
 								continue;
 							}
@@ -1590,7 +1593,7 @@ namespace AnyMail3
 							}
 							if (strsigncount == 2)
 							{
-								strw2 += ar[0];
+								strw2 = (strw2 == null) ? srw : strw2 + Environment.NewLine + srw;
 								continue;
 							}
 

@@ -68,6 +68,9 @@ namespace AnyMail3.Tests
 
 			Ui.Click(frm, "btn_csvread", csv);
 			Ui.Get<ComboBox>(frm, "cmb_groupno").Text = "1";
+			Ui.Set(frm, "txt_groupname", new string('客', 600));
+			Assert.StartsWith("Data insert Error", Assert.Single(Ui.Click(frm, "btn_reg")));
+			Assert.Empty(Ui.Query("SELECT name FROM tbl_recipient"));
 			Ui.Set(frm, "txt_groupname", "顧客");
 			Ui.Click(frm, "btn_reg");
 
@@ -221,7 +224,7 @@ namespace AnyMail3.Tests
 			Steps.Group("1", "佐藤,sato@example.jp");
 			Ui.Exec("INSERT INTO tbl_sign (seq,name,contents) VALUES(1,'店','-- 山田商店\r\nTEL 000')");
 			F_mess_manage manage = Ui.Open(new F_mess_manage(m));
-			Steps.Message(manage, "一通目", "一行目\r\n二行目", "/tmp/a.txt");
+			Steps.Message(manage, "一通目", "一行目\t続き\r\n二行目", "/tmp/a.txt");
 			Steps.Job(manage, 1, "1");
 			string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "anymail4dbdata.dat");
 			Directory.CreateDirectory(Path.GetDirectoryName(file));
@@ -240,8 +243,8 @@ namespace AnyMail3.Tests
 			Assert.Equal(new[] { "1|127.0.0.1|office@example.jp|山田商店|0||" }, Ui.Query("SELECT seq,smtp_server,my_mail_address,sender,credential,user_name,pass_word FROM tbl_baseinfo"));
 			Assert.Equal(new[] { "1|顧客|1" }, Ui.Query("SELECT seq,name,cnt FROM tbl_recip_group"));
 			Assert.Equal(new[] { "sato@example.jp|佐藤|1" }, Ui.Query("SELECT mail_address,name,groupno FROM tbl_recipient"));
-			Assert.Equal(new[] { "1|一通目|一行目二行目|1|$$$$" }, Ui.Query("SELECT seq,subject,body,insertflg,keyword FROM tbl_message"));
-			Assert.Equal(new[] { "1|店|-- 山田商店TEL 000" }, Ui.Query("SELECT seq,name,contents FROM tbl_sign"));
+			Assert.Equal(new[] { "1|一通目|一行目\t続き" + Environment.NewLine + "二行目|1|$$$$" }, Ui.Query("SELECT seq,subject,body,insertflg,keyword FROM tbl_message"));
+			Assert.Equal(new[] { "1|店|-- 山田商店" + Environment.NewLine + "TEL 000" }, Ui.Query("SELECT seq,name,contents FROM tbl_sign"));
 			Assert.Equal(new[] { "1|1|/tmp/a.txt" }, Ui.Query("SELECT seq,messageno,attachmentfile FROM tbl_attachment"));
 			Assert.Equal(new[] { "1|1|1|未" }, Ui.Query("SELECT jobno,groupno,messageno,terminate FROM tbl_job"));
 			Assert.Equal(new[] { "2|2" }, Ui.Query("SELECT GEN_ID(JOBNO,1),GEN_ID(ATTACH,1) FROM RDB$DATABASE"));

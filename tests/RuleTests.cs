@@ -42,13 +42,15 @@ namespace AnyMail3.Tests
 		public void Trial_mode_allows_one_group_and_disables_DB_create_drop_and_distribution_table()
 		{
 			main m = Ui.Open(new main());
-			Steps.Group("1", "佐藤,sato@example.jp");
+			F_recipmanage first = Steps.Group("1", "佐藤,sato@example.jp");
+			Assert.Equal(new[] { "トライアルモードですので、これ以上のグループを作ることはできません。" }, Ui.Click(first, "btn_reg"));
 			F_recipmanage second = Ui.Open(new F_recipmanage("trial"));
 			Ui.Get<DataGridView>(second, "dataGridView1").Rows.Add("鈴木", "suzuki@example.jp");
 			Ui.Get<ComboBox>(second, "cmb_groupno").Text = "2";
 			Ui.Set(second, "txt_groupname", "取引先");
 			Assert.Equal(new[] { "トライアルモードですので、これ以上のグループを作ることはできません。" }, Ui.Click(second, "btn_reg"));
 			Assert.Equal(new[] { "1|顧客|1" }, Ui.Query("SELECT seq,name,cnt FROM tbl_recip_group"));
+			Assert.Single(Ui.Query("SELECT name FROM tbl_recipient"));
 
 			Ui.Get<ToolStripMenuItem>(m, "dB初期化ToolStripMenuItem").PerformClick();
 			DBinit init = Application.OpenForms.OfType<DBinit>().Single();
@@ -76,18 +78,21 @@ namespace AnyMail3.Tests
 		public void Duplicate_addresses_are_marked_on_the_later_row_and_skipped_on_registration()
 		{
 			string csv = Path.Combine(Path.GetTempPath(), "dup.csv");
-			File.WriteAllText(csv, "佐藤,sato@example.jp\r\n鈴木,suzuki@example.jp\r\n佐藤二,sato@example.jp\r\n", Encoding.GetEncoding("shift_jis"));
+			File.WriteAllText(csv, "佐藤,sato@example.jp\r\n鈴木,suzuki@example.jp\r\n佐藤二,sato@example.jp\r\n鈴木二,suzuki@example.jp\r\n", Encoding.GetEncoding("shift_jis"));
 			F_recipmanage frm = Ui.Open(new F_recipmanage("trial"));
 			DataGridView grid = Ui.Get<DataGridView>(frm, "dataGridView1");
+			grid.Rows.Add("高橋", "takahashi@example.jp");
+			grid.Rows.Add("田中");
 
-			Assert.Equal(new[] { "同一メールアドレスが1件あります。表中のデータに色がつけられています。同一データを削除して登録するには登録時のダイアローグで選択できます。" }, Ui.Click(frm, "btn_csvread", csv));
-			Assert.Equal(" | |*", string.Join("|", grid.Rows.Cast<DataGridViewRow>().Take(3).Select(r => r.Cells[2].Value ?? " ")));
+			Assert.Equal(new[] { "同一メールアドレスが2件あります。表中のデータに色がつけられています。同一データを削除して登録するには登録時のダイアローグで選択できます。" }, Ui.Click(frm, "btn_csvread", csv));
+			Assert.Equal(" | | | |*|*", string.Join("|", grid.Rows.Cast<DataGridViewRow>().Take(6).Select(r => r.Cells[2].Value ?? " ")));
+			grid.Rows[5].Cells[1].Value = "jiro@example.jp";
 			Ui.Get<ComboBox>(frm, "cmb_groupno").Text = "1";
 			Ui.Set(frm, "txt_groupname", "顧客");
 			Assert.Equal(new[] { "同一のメールアドレスがあります。同一データを削除して登録する場合は、はい(Y)をクリックしてください。" }, Ui.Click(frm, "btn_reg", DialogResult.Yes));
 
-			Assert.Equal(new[] { "sato@example.jp|佐藤", "suzuki@example.jp|鈴木" }, Ui.Query("SELECT mail_address,name FROM tbl_recipient ORDER BY mail_address"));
-			Assert.Equal(new[] { "2" }, Ui.Query("SELECT cnt FROM tbl_recip_group"));
+			Assert.Equal(new[] { "jiro@example.jp|鈴木二", "sato@example.jp|佐藤", "suzuki@example.jp|鈴木", "takahashi@example.jp|高橋" }, Ui.Query("SELECT mail_address,name FROM tbl_recipient ORDER BY mail_address"));
+			Assert.Equal(new[] { "4" }, Ui.Query("SELECT cnt FROM tbl_recip_group"));
 		}
 
 		[Fact]

@@ -85,7 +85,10 @@ namespace AnyMail3.Tests
 		}
 	}
 
-	/// <summary>The SMTP stand-in of stubs/smtp, started for one test with its own mail folder.</summary>
+	/// <summary>
+	/// The SMTP stand-in of stubs/smtp, started for one test with its own mail folder. Its self-signed
+	/// certificate is accepted in this process while it runs.
+	/// </summary>
 	sealed class SmtpStub : IDisposable
 	{
 		readonly Process node;
@@ -101,6 +104,7 @@ namespace AnyMail3.Tests
 			psi.RedirectStandardOutput = true;
 			node = Process.Start(psi);
 			while (!node.StandardOutput.ReadLine().Contains(":587")) { }
+			System.Net.ServicePointManager.ServerCertificateValidationCallback = delegate { return true; };
 		}
 
 		public string[] Mails()
@@ -110,6 +114,7 @@ namespace AnyMail3.Tests
 
 		public void Dispose()
 		{
+			System.Net.ServicePointManager.ServerCertificateValidationCallback = null;
 			node.Kill();
 			node.WaitForExit();
 		}

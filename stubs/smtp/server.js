@@ -1,7 +1,10 @@
 // Stand-in for the SMTP server that the account in 環境設定 names: a small working server on
 // this machine, built on the npm package smtp-server. It listens on 127.0.0.1 at port 25 and at
 // port 587, writes each message it receives, whole, to one file in the mail folder, and takes
-// AUTH only for the user and password given when it starts (with none given, every AUTH is refused).
+// AUTH only after STARTTLS and only for the user and password given when it starts (with none
+// given, every AUTH is refused). TLS uses smtp-server's own self-signed certificate, which no
+// client trusts; its security level is lowered so that Mono's TLS client, whose signature
+// algorithms OpenSSL's default level refuses, can connect.
 // Usage: node server.js <mail folder> [user password]
 const fs = require('fs');
 const path = require('path');
@@ -18,8 +21,7 @@ let count = 0;
 for (const port of [25, 587]) {
   const server = new SMTPServer({
     authOptional: true,
-    allowInsecureAuth: true,
-    disabledCommands: ['STARTTLS'],
+    ciphers: 'DEFAULT@SECLEVEL=0',
     authMethods: ['PLAIN', 'LOGIN'],
     onAuth(auth, session, callback) {
       if (user !== undefined && auth.username === user && auth.password === pass) {
